@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+public class LeaderboardRowController : MonoBehaviour {
+
+    public Text Rank, Name, Value;
+    public string PlayfabId;
+
+  
+}
