@@ -37,14 +37,9 @@ public class NetworkCheck : MonoBehaviour
                 {
                     using (TextReader textReader = new StreamReader(httpWebResponse.GetResponseStream()))
                     {
-                        // The buffer is always appended in full, so a shorter read leaves NUL
-                        // characters at the end of the result.
                         char[] array = new char[80];
-                        textReader.Read(array, 0, array.Length);
-                        foreach (char c in array)
-                        {
-                            empty += c;
-                        }
+                        int count = textReader.Read(array, 0, array.Length);
+                        empty += new string(array, 0, count);
                     }
                 }
             }

@@ -65,10 +65,6 @@ public class PFab : Singleton<PFab> {
         if (fans > 0)
         {
             fans = -f;
-            if (fans < 0)
-            {
-                fans = 0;
-            }
         }
         else
         {

@@ -57,7 +57,7 @@ public class UIScoreFlowIndication : MonoBehaviour {
 
 		}
 
-		isPlayerOut = true;
+		isPlayerOut = false;
 	}
 
 	// Use this for initialization
