@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Facebook.Unity;
 using PlayFab;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,8 +16,6 @@ public static class GameHost
     public static void Start()
     {
         Engine.Reset();
-        FB.LogOut();
-        PlayFabClientAPI.ForgetAllCredentials();
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         // The server's clock runs on with the game's frames.
         DateTime now = DateTime.UtcNow;

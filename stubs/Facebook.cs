@@ -126,8 +126,9 @@ namespace Facebook.Unity
             Answer(callback, new Result { AccessToken = AccessToken.CurrentAccessToken });
         }
 
-        public static void LogOut()
+        internal static void Reset()
         {
+            IsInitialized = false;
             AccessToken.CurrentAccessToken = null;
         }
 

@@ -274,7 +274,6 @@ namespace UnityEngine
     /// <summary>Prints what it plays; a one-shot keeps it playing for its clip's length.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         bool playing;
         double oneShotEnd = -1;
 
@@ -283,7 +282,7 @@ namespace UnityEngine
         public void Play()
         {
             playing = true;
-            Engine.Print("[sound] " + gameObject.name + ": play " + (clip == null ? "" : clip.name));
+            Engine.Print("[sound] " + gameObject.name + ": play");
         }
 
         public void Stop()
