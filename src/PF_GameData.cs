@@ -36,7 +36,6 @@ public static class PF_GameData
         GetFriendLeaderboardRequest request = new GetFriendLeaderboardRequest();
         request.StatisticName = stat;
         request.MaxResultsCount = 100;
-        request.IncludeFacebookFriends = true;
         PlayFabClientAPI.GetFriendLeaderboard(request, result =>
         {
             friendsLB = result.Leaderboard;

@@ -13,8 +13,7 @@ namespace Facebook.Unity
 
     public enum HttpMethod
     {
-        GET,
-        POST
+        GET
     }
 
     public interface IResult
@@ -31,7 +30,6 @@ namespace Facebook.Unity
 
     public interface ILoginResult : IResult
     {
-        AccessToken AccessToken { get; }
     }
 
     public interface IAppLinkResult : IResult
@@ -57,7 +55,6 @@ namespace Facebook.Unity
         public IDictionary<string, object> ResultDictionary { get; set; } = new Dictionary<string, object>();
         public string RawResult { get; set; } = "{}";
         public Texture2D Texture { get; set; }
-        public AccessToken AccessToken { get; set; }
         public string Url { get; set; }
     }
 
@@ -123,7 +120,7 @@ namespace Facebook.Unity
             string id = UserId(UserName);
             AccessToken.CurrentAccessToken = new AccessToken { UserId = id, TokenString = "token-" + id };
             Engine.Print("[fb] signed in as " + UserName + " (" + string.Join(", ", permissions ?? new string[0]) + ")");
-            Answer(callback, new Result { AccessToken = AccessToken.CurrentAccessToken });
+            Answer(callback, new Result());
         }
 
         internal static void Reset()

@@ -12,8 +12,7 @@ namespace PlayFab
     {
         NotAuthenticated,
         AccountNotFound,
-        InvalidFacebookToken,
-        InvalidParams
+        InvalidFacebookToken
     }
 
     public class PlayFabError
@@ -38,11 +37,6 @@ namespace PlayFab
     {
         // The signed-in player of this client's session.
         static string sessionPlayer;
-
-        public static bool IsClientLoggedIn()
-        {
-            return sessionPlayer != null;
-        }
 
         public static void ForgetAllCredentials()
         {
@@ -97,7 +91,7 @@ namespace PlayFab
 
         public static void GetUserData(GetUserDataRequest request, Action<GetUserDataResult> resultCallback, Action<PlayFabError> errorCallback)
         {
-            Send(id => ServerStandIn.GetUserData(request.PlayFabId ?? id), resultCallback, errorCallback);
+            Send(ServerStandIn.GetUserData, resultCallback, errorCallback);
         }
 
         public static void UpdatePlayerStatistics(UpdatePlayerStatisticsRequest request, Action<UpdatePlayerStatisticsResult> resultCallback, Action<PlayFabError> errorCallback)
@@ -117,23 +111,23 @@ namespace PlayFab
 
         public static void AddUserVirtualCurrency(AddUserVirtualCurrencyRequest request, Action<ModifyUserVirtualCurrencyResult> resultCallback, Action<PlayFabError> errorCallback)
         {
-            Send(id => ServerStandIn.AddCurrency(id, request.VirtualCurrency, request.Amount), resultCallback, errorCallback);
+            Send(id => ServerStandIn.AddCurrency(id, request.Amount), resultCallback, errorCallback);
         }
 
         public static void SubtractUserVirtualCurrency(SubtractUserVirtualCurrencyRequest request, Action<ModifyUserVirtualCurrencyResult> resultCallback, Action<PlayFabError> errorCallback)
         {
-            Send(id => ServerStandIn.AddCurrency(id, request.VirtualCurrency, -request.Amount), resultCallback, errorCallback);
+            Send(id => ServerStandIn.AddCurrency(id, -request.Amount), resultCallback, errorCallback);
         }
 
         public static void GetLeaderboard(GetLeaderboardRequest request, Action<GetLeaderboardResult> resultCallback, Action<PlayFabError> errorCallback)
         {
-            Send(_ => ServerStandIn.GetLeaderboard(request.StatisticName, request.StartPosition, request.MaxResultsCount ?? 10), resultCallback, errorCallback);
+            Send(_ => ServerStandIn.GetLeaderboard(request.StatisticName, request.MaxResultsCount ?? 10), resultCallback, errorCallback);
         }
 
         public static void GetFriendLeaderboard(GetFriendLeaderboardRequest request, Action<GetLeaderboardResult> resultCallback, Action<PlayFabError> errorCallback)
         {
             // Every player signed in with Facebook counts as a friend here.
-            Send(_ => ServerStandIn.GetLeaderboard(request.StatisticName, request.StartPosition ?? 0, request.MaxResultsCount ?? 10), resultCallback, errorCallback);
+            Send(_ => ServerStandIn.GetLeaderboard(request.StatisticName, request.MaxResultsCount ?? 10), resultCallback, errorCallback);
         }
 
         public static void ExecuteCloudScript(ExecuteCloudScriptRequest request, Action<ExecuteCloudScriptResult> resultCallback, Action<PlayFabError> errorCallback)
@@ -155,7 +149,6 @@ namespace PlayFab.ClientModels
     {
         public string AccessToken;
         public bool? CreateAccount;
-        public string TitleId;
     }
 
     public class LoginResult
@@ -186,7 +179,6 @@ namespace PlayFab.ClientModels
 
     public class GetUserDataRequest
     {
-        public string PlayFabId;
     }
 
     public class UserDataRecord
@@ -236,8 +228,6 @@ namespace PlayFab.ClientModels
     public class VirtualCurrencyRechargeTime
     {
         public int SecondsToRecharge;
-        public DateTime RechargeTime;
-        public int RechargeMax;
     }
 
     public class GetUserInventoryResult
@@ -260,24 +250,18 @@ namespace PlayFab.ClientModels
 
     public class ModifyUserVirtualCurrencyResult
     {
-        public string VirtualCurrency;
-        public int Balance;
-        public int BalanceChange;
     }
 
     public class GetLeaderboardRequest
     {
         public string StatisticName;
-        public int StartPosition;
         public int? MaxResultsCount;
     }
 
     public class GetFriendLeaderboardRequest
     {
         public string StatisticName;
-        public int? StartPosition;
         public int? MaxResultsCount;
-        public bool? IncludeFacebookFriends;
     }
 
     public class PlayerLeaderboardEntry
@@ -314,7 +298,6 @@ namespace PlayFab.ClientModels
 
     public class ExecuteCloudScriptResult
     {
-        public string FunctionName;
         public object FunctionResult;
         public ScriptExecutionError Error;
     }

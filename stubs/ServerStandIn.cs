@@ -160,27 +160,26 @@ namespace PlayFab
                     VirtualCurrency = new Dictionary<string, int> { { "EN", player.Energy } },
                     VirtualCurrencyRechargeTimes = new Dictionary<string, VirtualCurrencyRechargeTime>
                     {
-                        { "EN", new VirtualCurrencyRechargeTime { SecondsToRecharge = seconds, RechargeTime = Clock().AddSeconds(seconds), RechargeMax = EnergyMax } }
+                        { "EN", new VirtualCurrencyRechargeTime { SecondsToRecharge = seconds } }
                     }
                 };
             });
         }
 
-        internal static ModifyUserVirtualCurrencyResult AddCurrency(string id, string code, int amount)
+        // The title's one virtual currency is "EN".
+        internal static ModifyUserVirtualCurrencyResult AddCurrency(string id, int amount)
         {
-            if (code != "EN")
-                throw new PlayFabException(400, PlayFabErrorCode.InvalidParams, "Unknown virtual currency " + code);
             return Run(players =>
             {
                 Player player = Find(players, id);
                 Recharge(player);
                 player.Energy += amount;
-                return new ModifyUserVirtualCurrencyResult { VirtualCurrency = code, Balance = player.Energy, BalanceChange = amount };
+                return new ModifyUserVirtualCurrencyResult();
             });
         }
 
         // Highest first, positions from 0; the statistic resets at the start of each month.
-        internal static GetLeaderboardResult GetLeaderboard(string statistic, int start, int count)
+        internal static GetLeaderboardResult GetLeaderboard(string statistic, int count)
         {
             DateTime now = Clock();
             return Run(players => new GetLeaderboardResult
@@ -188,7 +187,7 @@ namespace PlayFab
                 Leaderboard = players.Where(p => p.Statistics.ContainsKey(statistic))
                     .OrderByDescending(p => p.Statistics[statistic])
                     .Select((p, i) => new PlayerLeaderboardEntry { PlayFabId = p.PlayFabId, DisplayName = p.DisplayName, StatValue = p.Statistics[statistic], Position = i })
-                    .Skip(start).Take(Math.Min(count, 100)).ToList(),
+                    .Take(Math.Min(count, 100)).ToList(),
                 NextReset = new DateTime(now.Year, now.Month, 1, 0, 0, 0, DateTimeKind.Utc).AddMonths(1)
             });
         }
@@ -204,7 +203,7 @@ namespace PlayFab
         {
             return Run(players =>
             {
-                ExecuteCloudScriptResult result = new ExecuteCloudScriptResult { FunctionName = functionName };
+                ExecuteCloudScriptResult result = new ExecuteCloudScriptResult();
                 Player target;
                 switch (functionName)
                 {

@@ -381,11 +381,11 @@ public class GameTests : IDisposable
         Launch("Bilal Ahmed");
         Login(0, "Kings");
         Do("press Leaderboards", "wait 1");
-        string challenge = "press GlobalChallenge" + Friend._LbCon.items.FindIndex(r => r.PlayfabId == ali);
-        Do(challenge, "press ChallengeWithScore 37");
+        Do("press GlobalChallenge" + Friend._LbCon.items.FindIndex(r => r.PlayfabId == ali), "press ChallengeWithScore 37");
         Assert.True(Friend.ChallengerFailPannel.activeSelf);
-        Do(challenge, "press ChallengeWithScore 20", "wait 1");
+        Do("press FriendsTab", "press FriendsChallenge" + Friend._LbConFrnd.items.FindIndex(r => r.PlayfabId == ali), "press ChallengeWithScore 20", "wait 1");
         Assert.True(Friend.ChallengerSuccessPannel.activeSelf);
+        Assert.Contains(log, l => l.StartsWith("[fb] app request \"You've been challenged in "));
 
         Launch("Ali Khan");
         Login();

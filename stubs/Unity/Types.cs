@@ -109,7 +109,6 @@ namespace UnityEngine
     {
         // One fixed step a frame, so inside FixedUpdate and Update alike this is the fixed step.
         public static float deltaTime { get { return Engine.FixedStep; } }
-        public static float time { get { return (float)Engine.Now; } }
     }
 
     public enum NetworkReachability
@@ -200,7 +199,7 @@ namespace UnityEngine
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, name = "sprite" };
+            return new Sprite { texture = texture };
         }
     }
 
