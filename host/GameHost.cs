@@ -81,7 +81,7 @@ public static class GameHost
                 return name + " needs a number";
             SceneBuilder.Inputs[name].text = number;
         }
-        button.onClick.Invoke();
+        Engine.Guard(button.onClick.Invoke, name);
         return null;
     }
 

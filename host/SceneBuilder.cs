@@ -75,27 +75,27 @@ public static class SceneBuilder
         Label("Loading", loading, "Loading...");
 
         GameObject lobby = Make("LobbyScreen", ui);
-        Wire(ac, "LobbyProfilePic", Make("ProfilePic", lobby).AddComponent<Image>());
-        Wire(ac, "LobbyUserName", Label("UserName", lobby));
-        Wire(ac, "lobbyLeagueNameText", Label("LeagueName", lobby));
-        Wire(ac, "fansText", Label("Fans", lobby));
-        Wire(ac, "energyText", Label("Energy", lobby));
-        Wire(ac, "moneyText", Label("Money", lobby));
+        ac.LobbyProfilePic = Make("ProfilePic", lobby).AddComponent<Image>();
+        ac.LobbyUserName = Label("UserName", lobby);
+        ac.lobbyLeagueNameText = Label("LeagueName", lobby);
+        ac.fansText = Label("Fans", lobby);
+        ac.energyText = Label("Energy", lobby);
+        ac.moneyText = Label("Money", lobby);
         GameObject timer = Make("RechargeTimer", lobby, false);
-        Wire(ac, "timetxt", timer);
-        Wire(ac, "_energyRechargeTimeText", Label("RechargeSeconds", timer));
-        Wire(ac, "timetxts", Make("RechargeIcon", lobby, false));
+        ac.timetxt = timer;
+        ac._energyRechargeTimeText = Label("RechargeSeconds", timer);
+        ac.timetxts = Make("RechargeIcon", lobby, false);
         Badges(ac, "badge", lobby, "LobbyBadge");
 
         GameObject cities = Make("CitySelectionScreen", ui, false);
         Label("Cities", cities, string.Join(", ", Cities));
         AddButton("City", cities, ac.setNameIndex, () => cities.SetActive(false));
         GameObject leagueScreen = Make("LeagueNameSelectionScreen", ui, false);
-        Wire(ac, "LeagueScreenProfilePic", Make("ProfilePic", leagueScreen).AddComponent<Image>());
-        Wire(ac, "LeagueScreenUserName", Label("UserName", leagueScreen));
+        ac.LeagueScreenProfilePic = Make("ProfilePic", leagueScreen).AddComponent<Image>();
+        ac.LeagueScreenUserName = Label("UserName", leagueScreen);
         Text leagueName = Label("LeagueNameInput", leagueScreen);
         Inputs[leagueName.name] = leagueName;
-        Wire(ac, "LeagueName", leagueName);
+        ac.LeagueName = leagueName;
         Badges(ac, "Badge", leagueScreen, "LeagueBadge");
         AddButton("Badge", leagueScreen, ac.setBadgeNumber);
         AddButton("LeagueNameDone", leagueScreen, ac.UpdateTitleIdWithUserName, () => leagueScreen.SetActive(false));
@@ -104,9 +104,9 @@ public static class SceneBuilder
         AddButton("KitDone", kitScreen, ac.FirstTimePlay, () => kitScreen.SetActive(false));
 
         GameObject challenges = Make("ChallengesScreen", ui, false);
-        Wire(ac, "challangeScreenEnergyText", Label("Energy", challenges));
-        Wire(ac, "CHScreenEnergyText", Label("PlayEnergy", challenges));
-        Wire(ac, "challangeScreenMoneyText", Label("Money", challenges));
+        ac.challangeScreenEnergyText = Label("Energy", challenges);
+        ac.CHScreenEnergyText = Label("PlayEnergy", challenges);
+        ac.challangeScreenMoneyText = Label("Money", challenges);
         cm.challangeButtons = new Button[Challenges.GetLength(0)];
         for (int i = 0; i < cm.challangeButtons.Length; i++)
         {
@@ -154,7 +154,7 @@ public static class SceneBuilder
         sm.runsText = Label("TargetRuns", gameplay);
         sm.ballsText = Label("TargetBalls", gameplay);
         sm.wicketsText = Label("TargetWickets", gameplay);
-        Wire(ac, "GamePlayLeagueNameText", Label("LeagueName", gameplay));
+        ac.GamePlayLeagueNameText = Label("LeagueName", gameplay);
         Badges(ac, "gameplaybadge", gameplay, "GameplayBadge");
         foreach (string name in new[] { "ShotIndicator", "GuageMeterInstruction", "GuageInstruction", "ShotInstruction", "ShotBg" })
             Wire(sm, name, Make(name, gameplay, false));
@@ -177,8 +177,10 @@ public static class SceneBuilder
         bowling.Wickets = Anim("Wickets", stadium);
         foreach (string name in new[] { "LegYorkBallImpact", "LegBouncerBallImpact", "StraightBallImpact", "OffSideUpBallImpact", "OffSideLowBallImpact", "LeftIndicator", "RightIndicator" })
             Wire(bowling, name, Anim(name, stadium));
-        for (int i = 1; i <= 4; i++)
-            Wire(sound, "lights" + i, Anim("Lights" + i, stadium));
+        sound.lights1 = Anim("Lights1", stadium);
+        sound.lights2 = Anim("Lights2", stadium);
+        sound.lights3 = Anim("Lights3", stadium);
+        sound.lights4 = Anim("Lights4", stadium);
         GameObject ball = Make("Ball", null);
         ball.AddComponent<MeshRenderer>().enabled = false;
         bowling.Ball = batting.Ball = ball.AddComponent<splineMove>();
@@ -219,13 +221,10 @@ public static class SceneBuilder
         FailurePopup failurePopup = failure.AddComponent<FailurePopup>();
         failurePopup.fansTxt = Label("Fans", failure);
         AddButton("CloseFailure", failure, () => failure.SetActive(false));
-        foreach (MonoBehaviour popup in new MonoBehaviour[] { successPopup, failurePopup })
-        {
-            Wire(popup, "AdsManager", ads.gameObject);
-            Wire(popup, "SoundManager", sound.gameObject);
-            Wire(popup, "challangeManager", cm.gameObject);
-            Wire(popup, "LobbyScreen", lobby);
-        }
+        successPopup.AdsManager = failurePopup.AdsManager = ads.gameObject;
+        successPopup.SoundManager = failurePopup.SoundManager = sound.gameObject;
+        successPopup.challangeManager = failurePopup.challangeManager = cm.gameObject;
+        successPopup.LobbyScreen = failurePopup.LobbyScreen = lobby;
         successPopup.ScoreManager = sm.gameObject;
 
         KitsChange kits = kitShop.AddComponent<KitsChange>();
@@ -243,7 +242,7 @@ public static class SceneBuilder
         GameObject challengeFriendPanel = Make("ChallengeFriendPanel", ui, false);
         LeaderboardPaneController pane = leaderboards.AddComponent<LeaderboardPaneController>();
         pane.myPosition = Label("MyPosition", leaderboards);
-        Wire(ac, "contestEndDate", Label("ContestEndDate", leaderboards));
+        ac.contestEndDate = Label("ContestEndDate", leaderboards);
         pane.Top100LB = friend._LbCon = Board("GlobalLeaderboard", leaderboards, friend, challengeFriendPanel);
         pane.FriendsLB = friend._LbConFrnd = Board("FriendsLeaderboard", leaderboards, friend, challengeFriendPanel);
         pane.FriendsLB.gameObject.SetActive(false);
@@ -270,17 +269,15 @@ public static class SceneBuilder
         AddButton("CloseChallengerWon", friend.ChallengerWonPannel, friend.changeChallengeResultVariable, () => friend.ChallengerWonPannel.SetActive(false));
 
         // The scripts' remaining fields.
-        foreach (string name in new[] { "LoginScreen", "fbGO" })
-            Wire(ac, name, login);
-        foreach (string name in new[] { "LoadingScreen", "loadingGO" })
-            Wire(ac, name, loading);
-        Wire(ac, "CitySelectionScreen", cities);
-        Wire(ac, "LeagueNameSelectionScreen", leagueScreen);
-        Wire(ac, "KitSelectionScreen", kitScreen);
-        Wire(ac, "LobbyScreen", lobby);
-        Wire(ac, "ChallengesScreen", challenges);
-        Wire(ac, "SuccessPopupPanel", success);
-        Wire(ac, "FailurePopupPanel", failure);
+        ac.LoginScreen = ac.fbGO = login;
+        ac.LoadingScreen = ac.loadingGO = loading;
+        ac.CitySelectionScreen = cities;
+        ac.LeagueNameSelectionScreen = leagueScreen;
+        ac.KitSelectionScreen = kitScreen;
+        ac.LobbyScreen = lobby;
+        ac.ChallengesScreen = challenges;
+        ac.SuccessPopupPanel = success;
+        ac.FailurePopupPanel = failure;
         ac.CityName = Cities;
 
         cm.AC = buyEnergy.AC = batting._AuthCon = ac;

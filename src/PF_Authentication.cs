@@ -9,9 +9,9 @@ using PlayFab.ClientModels;
 /// </summary>
 public static class PF_Authentication
 {
-    public delegate void LoginResult(string message);
-    public static event LoginResult OnLoginSuccess;
-    public static event LoginResult OnLoginFail;
+    public delegate void LoginMessage(string message);
+    public static event LoginMessage OnLoginSuccess;
+    public static event LoginMessage OnLoginFail;
 
     static void RaiseLoginSuccess(string message)
     {
@@ -52,7 +52,7 @@ public static class PF_Authentication
         PlayFabClientAPI.LoginWithFacebook(request, OnLoginResult, OnLoginError);
     }
 
-    static void OnLoginResult(PlayFab.ClientModels.LoginResult result)
+    static void OnLoginResult(LoginResult result)
     {
         PF_PlayerData.PlayerId = result.PlayFabId;
         if (result.NewlyCreated)
