@@ -474,6 +474,15 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void OnlyAnActiveInteractableButtonOnAnEnabledCanvasCanBePressed()
+    {
+        Assert.Equal("no button ShotMeterBtn to press", GameHost.Execute("press ShotMeterBtn"));
+        Assert.Equal("no button CloseSuccess to press", GameHost.Execute("press CloseSuccess"));
+        Do("press Challenges");
+        Assert.Equal("no button Challenge1 to press", GameHost.Execute("press Challenge1"));
+    }
+
+    [Fact]
     public void PlayFabErrorsAreLogged()
     {
         Ac.AddVC(1);
