@@ -19,7 +19,7 @@ public static class GameHost
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         // The server's clock runs on with the game's frames.
         DateTime now = DateTime.UtcNow;
-        DateTime last = ServerStandIn.Clock();
+        DateTime last = ServerStandIn.SavedClock();
         DateTime start = now > last ? now : last;
         ServerStandIn.Clock = () => start.AddSeconds(Engine.Now);
         Engine.RegisterScene(0, SceneBuilder.Build);
@@ -98,14 +98,16 @@ public static class GameHost
         return true;
     }
 
-    // Prints the active panels with their texts and the buttons that can be pressed.
+    // Prints the active panels with their texts, the sliders' values and the buttons that can be pressed.
     static void Show(GameObject go, int depth)
     {
         if (!go.activeSelf || !HasContent(go))
             return;
         Text text = go.GetComponent<Text>();
         Button button = go.GetComponent<Button>();
+        Slider slider = go.GetComponent<Slider>();
         string line = text != null && text.text != "" ? go.name + ": " + text.text
+            : slider != null ? go.name + ": " + slider.value.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture)
             : button != null && CanPress(button) ? "[" + go.name + "]" : go.name;
         Engine.Print(new string(' ', depth * 2) + line);
         for (int i = 0; i < go.transform.childCount; i++)
@@ -116,7 +118,7 @@ public static class GameHost
     {
         Text text = go.GetComponent<Text>();
         Button button = go.GetComponent<Button>();
-        if ((text != null && text.text != "") || (button != null && CanPress(button)))
+        if ((text != null && text.text != "") || (button != null && CanPress(button)) || go.GetComponent<Slider>() != null)
             return true;
         for (int i = 0; i < go.transform.childCount; i++)
         {

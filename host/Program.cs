@@ -1,4 +1,5 @@
 using System;
+using PlayFab;
 using UnityEngine;
 
 /// <summary>
@@ -17,5 +18,6 @@ public static class Program
             if (error != null)
                 Console.WriteLine(error);
         }
+        ServerStandIn.SaveClock();
     }
 }

@@ -64,7 +64,7 @@ public class PFab : Singleton<PFab> {
     {
         if (fans > 0)
         {
-            fans = -f;
+            fans = f < fans ? -f : -fans;
         }
         else
         {

@@ -85,6 +85,7 @@ public class ScoreManager : MonoBehaviour
        
         if (runs >= challengeRuns)
         {
+            CancelInvoke("failure");
             Invoke("victory", 2);
         }
         else if (wickets == challengeWickets)

@@ -2,9 +2,10 @@
 // player data, statistics ("Fans" adds up), the "EN" energy currency that recharges, leaderboards
 // and the title's two cloud script functions. Its state is a JSON file in the folder that the
 // PLAYFAB_SERVER_DIR setting names (./save/server when unset), so players started one after
-// another share it.
+// another share it; the clock's latest time is kept beside it.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
@@ -41,6 +42,24 @@ namespace PlayFab
             }
         }
 
+        // The clock's latest time, kept beside the players so that it never runs back from one start to the next.
+        static string ClockPath
+        {
+            get { return Path.Combine(Path.GetDirectoryName(FilePath), "clock.txt"); }
+        }
+
+        /// <summary>The latest time of the clock that the saved state holds.</summary>
+        public static DateTime SavedClock()
+        {
+            return File.Exists(ClockPath) ? DateTime.Parse(File.ReadAllText(ClockPath), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind) : DateTime.MinValue;
+        }
+
+        public static void SaveClock()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(FilePath)));
+            File.WriteAllText(ClockPath, Clock().ToString("o", CultureInfo.InvariantCulture));
+        }
+
         // Loads the title's players, lets the call work on them and saves them again.
         static T Run<T>(Func<List<Player>, T> call)
         {
@@ -48,7 +67,7 @@ namespace PlayFab
                 ? JsonSerializer.Deserialize<List<Player>>(File.ReadAllText(FilePath), options)
                 : new List<Player>();
             T result = call(players);
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(FilePath)));
+            SaveClock();
             File.WriteAllText(FilePath, JsonSerializer.Serialize(players, options));
             return result;
         }

@@ -319,17 +319,51 @@ public class GameTests : IDisposable
 
         PlayerPrefs.SetInt("IsAdRemoved", 1);
         log.Clear();
-        Do("press CloseSuccess", "press Challenges", "press Challenge0", "press Play", "wait 0.5");
-        for (int ball = 0; ball < 6 && !Score.failurePanel.activeSelf; ball++)
+        Do("press CloseSuccess");
+        // A loss takes the award away, but never more fans than the player has.
+        foreach (int fans in new[] { 4, 0 })
         {
-            Bowl(10);
-            Do("wait 4");
+            Do("press Challenges", "press Challenge0", "press Play", "wait 0.5");
+            for (int ball = 0; ball < 6 && !Score.failurePanel.activeSelf; ball++)
+            {
+                Bowl(10);
+                Do("wait 4");
+            }
+            Assert.True(Score.failurePanel.activeSelf);
+            Assert.Equal("- 10", Score.failurePanel.GetComponent<FailurePopup>().fansTxt.text);
+            Do("wait 1");
+            Assert.Equal(fans, PF_PlayerData.userStatistics["Fans"]);
+            Do("press CloseFailure");
         }
-        Assert.True(Score.failurePanel.activeSelf);
-        Assert.Equal("- 10", Score.failurePanel.GetComponent<FailurePopup>().fansTxt.text);
         Assert.DoesNotContain("[ad] interstitial shown", log);
+    }
+
+    [Fact]
+    public void WinningOnTheLastBallOpensTheSuccessPopupAlone()
+    {
+        StartChallenge(0);
+        int fours = 0;
+        for (int ball = 0; ball < 5; ball++)
+        {
+            string delivery = Bowl(9);
+            if (delivery == "LegYork" || delivery == "Straight")
+            {
+                Hit(ShotFor(delivery));
+                fours++;
+            }
+            Do("wait 3");
+        }
+        Assert.Equal(new[] { (4 * fours).ToString(), "0" }, new[] { Score.RunsGameplay.text, Score.WicketsGameplay.text });
+        Assert.InRange(fours, 1, 2);
+
+        Hit(ShotFor(Bowl(10)));
+        Do("wait 3");
+        Assert.True(Score.successPanel.activeSelf);
+        Assert.False(Score.failurePanel.activeSelf);
+        Assert.Equal("+ " + (fours + 2), Score.successPanel.GetComponent<SuccessPopup>().bonusFansTxt.text);
+        Assert.Equal(1, log.Count(l => l == "[ad] interstitial shown"));
         Do("wait 1");
-        Assert.Equal("4", Ac.fansText.text);
+        Assert.Equal((10 + fours + 2).ToString(), Ac.fansText.text);
     }
 
     [Fact]
