@@ -650,6 +650,7 @@ public class AuthenticationController : MonoBehaviour
         Int32.TryParse(money, out _money);
 
         _money = _money + x;
+        money = _money.ToString();
 
         titleData.Clear();
 

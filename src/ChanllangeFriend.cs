@@ -163,6 +163,8 @@ public class ChanllangeFriend : MonoBehaviour
         Debug.Log ( result.FunctionResult );
         if (result.Error != null) {
             Debug.LogError ( string.Format ( "{0} -- {1}" , result.Error , result.Error.Message ) );
+            ChallengerSuccessPannel.SetActive ( false );
+            ChallengerFailPannel.SetActive ( true );
             return;
         }
     }
@@ -177,6 +179,8 @@ public class ChanllangeFriend : MonoBehaviour
             }
         }
         Debug.LogError ( string.Format ( "{0}\n {1}\n {2}\n" , HTTP , ERROR , ERROR_DETAILS ) );
+        ChallengerSuccessPannel.SetActive ( false );
+        ChallengerFailPannel.SetActive ( true );
     }
     //--------------------------------------------------------------------------------------------------------
 

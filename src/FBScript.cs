@@ -11,6 +11,7 @@ public class FBScript : MonoBehaviour
 
     GameObject ProfilePic;
     GameObject UserName;
+    bool shareOnLogin;
 
     void Awake()
     {
@@ -113,6 +114,11 @@ public class FBScript : MonoBehaviour
             LogCallback
             );
             }
+            else
+            {
+                // The login ends later, in AuthCallback.
+                shareOnLogin = true;
+            }
         }
         
     }
@@ -122,6 +128,8 @@ public class FBScript : MonoBehaviour
     }
     private void AuthCallback(ILoginResult result)
     {
+        bool share = shareOnLogin;
+        shareOnLogin = false;
 
         if (result.Error != null)
         {
@@ -130,6 +138,10 @@ public class FBScript : MonoBehaviour
         else if (FB.IsLoggedIn)
         {
             Debug.Log("FB Logged In");
+            if (share)
+            {
+                FBShare();
+            }
         }
         else
         {

@@ -118,7 +118,8 @@ public class ScoreManager : MonoBehaviour
         GameplayCommunication.RaiseResetGameplayValuesOnGameEnd();
         PFab.Instance.incrementCash(cashReward);
         fanReward = fanReward+extraFans;
-        PFab.Instance.incrementFans(fanReward, challengeUnlockNumber+=1);
+        // A replayed challenge keeps the challenges already unlocked.
+        PFab.Instance.incrementFans(fanReward, Mathf.Max(_chunlokd, challengeUnlockNumber+=1));
         extraFans = 0;
        
     }

@@ -54,6 +54,8 @@ public class ShotMeter : MonoBehaviour {
         // iTween sends this message by name, so renaming OnValueUpdated breaks the slider without
         // any error.
         AnimateSlider.Add("onupdate", "OnValueUpdated");
+        // A paused tween stays on the slider until it is stopped.
+        iTween.Stop(_slider.gameObject);
         iTween.ValueTo(_slider.gameObject, AnimateSlider);
     }
 

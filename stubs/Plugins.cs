@@ -1,7 +1,8 @@
-// Stand-ins for the asset-store plug-ins the scripts use: iTween (ValueTo, Pause, Destructor),
+// Stand-ins for the asset-store plug-ins the scripts use: iTween (ValueTo, Pause, Stop, Destructor),
 // Simple Waypoint System (splineMove, PathManager) and DOTween, of which only the namespace is used.
 using System;
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>A value tween: sends onupdate with the value to its target's scripts every frame.</summary>
@@ -27,6 +28,13 @@ public class iTween : MonoBehaviour
     {
         foreach (iTween tween in FindObjectsOfType<iTween>())
             tween.paused = true;
+    }
+
+    // Ends the target's tweens.
+    public static void Stop(GameObject target)
+    {
+        foreach (iTween tween in target.components.OfType<iTween>())
+            Destroy(tween);
     }
 
     // Ends every tween.

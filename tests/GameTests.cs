@@ -200,6 +200,16 @@ public class GameTests : IDisposable
         Assert.False(Score.UICanvas.activeSelf);
         Assert.Equal(new[] { "10", "6", "1" }, new[] { Score.runsText.text, Score.ballsText.text, Score.wicketsText.text });
         Assert.Equal("0", Ac.energyText.text);
+
+        // Winning a challenge below the unlocked number keeps the later ones unlocked.
+        for (int ball = 0; ball < 2; ball++)
+        {
+            Hit(ShotFor(Bowl(10)));
+            Do("wait 3");
+        }
+        Do("wait 1");
+        Assert.True(Score.successPanel.activeSelf);
+        Assert.Equal("2", PF_PlayerData.titleData["ChallengeUnlocked"]);
     }
 
     [Fact]

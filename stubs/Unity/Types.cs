@@ -69,6 +69,11 @@ namespace UnityEngine
             return (float)Math.Round(f, MidpointRounding.ToEven);
         }
 
+        public static int Max(int a, int b)
+        {
+            return Math.Max(a, b);
+        }
+
         public static float PingPong(float t, float length)
         {
             float r = t % (2 * length);
