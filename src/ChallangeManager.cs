@@ -27,11 +27,11 @@ public class ChallengeManager : MonoBehaviour
     public GameObject gameplayCanvas;
     public Button ShotMeterBtn;
     public Button[] challangeButtons;
-    string chunlokd;
+    string challengeUnlocked;
     public void enableChallenges()
     {
-        PF_PlayerData.titleData.TryGetValue("ChallengeUnlocked", out chunlokd);
-        int.TryParse(chunlokd, out challengesUnlocked);
+        PF_PlayerData.titleData.TryGetValue("ChallengeUnlocked", out challengeUnlocked);
+        int.TryParse(challengeUnlocked, out challengesUnlocked);
         for (int i = 0; i <= challengesUnlocked;i++ )
         { 
                 challangeButtons[i].interactable = true;

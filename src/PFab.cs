@@ -7,13 +7,13 @@ using UnityEngine.UI;
 
 public class PFab : Singleton<PFab> {
 
-    int _money , _challangeUnlocked;
+    int _money , _challengeUnlocked;
     int fans;
     public bool isPlayfabLogin = false;
 	Dictionary<string, int> Leaderboard = new Dictionary<string, int>();
     Dictionary<string, string> TitleData = new Dictionary<string, string>();
     string money ="0";
-    string challageUnlocked = "0";
+    string challengeUnlocked = "0";
 	// Use this for initialization
 	void Start () {
         DontDestroyOnLoad(gameObject);
@@ -35,9 +35,9 @@ public class PFab : Singleton<PFab> {
     void getUserData()
     {
         PF_PlayerData.titleData.TryGetValue("Money", out money);
-        PF_PlayerData.titleData.TryGetValue("ChallengeUnlocked", out challageUnlocked);
+        PF_PlayerData.titleData.TryGetValue("ChallengeUnlocked", out challengeUnlocked);
         int.TryParse(money, out _money);
-        int.TryParse(challageUnlocked, out _challangeUnlocked);
+        int.TryParse(challengeUnlocked, out _challengeUnlocked);
        
 
     }
@@ -47,7 +47,7 @@ public class PFab : Singleton<PFab> {
 
         TitleData.Clear();
         TitleData.Add("Money", _money.ToString());
-        TitleData.Add("ChallengeUnlocked", _challangeUnlocked.ToString());
+        TitleData.Add("ChallengeUnlocked", _challengeUnlocked.ToString());
         PF_PlayerData.UpdateUserData(TitleData, "Private");
         Leaderboard.Clear();
         Leaderboard.Add("Fans", fans);
@@ -56,7 +56,7 @@ public class PFab : Singleton<PFab> {
     public void incrementFans(int f,int c)
     {
         fans = f;
-        _challangeUnlocked= c;
+        _challengeUnlocked= c;
         updateToServer();
     }
 

@@ -6,7 +6,7 @@ public class ScoreManager : MonoBehaviour
     int runs;
     int wickets;
     int balls;
-    int b;
+    int ballsInOver;
     int overs;
 
     int challengeRuns;
@@ -33,8 +33,8 @@ public class ScoreManager : MonoBehaviour
     public Text OversFirstDigit;
     public Text OversSecondDigit;
     public GameObject AdManager;
-    string chunlokd;
-    int _chunlokd;
+    string challengeUnlocked;
+    int _challengeUnlocked;
     public GameObject ShotIndicator;
     public GameObject GuageMeterInstruction;
     public GameObject GuageInstruction;
@@ -72,8 +72,8 @@ public class ScoreManager : MonoBehaviour
         runsText.text = challengeRuns.ToString();
         ballsText.text = challengeBalls.ToString();
         wicketsText.text = challengeWickets.ToString();
-       PF_PlayerData.titleData.TryGetValue("ChallengeUnlocked", out chunlokd);
-                    int.TryParse(chunlokd, out _chunlokd);
+       PF_PlayerData.titleData.TryGetValue("ChallengeUnlocked", out challengeUnlocked);
+                    int.TryParse(challengeUnlocked, out _challengeUnlocked);
       
         disableTutorial();
         PFab.Instance.getFansVariable();
@@ -119,7 +119,7 @@ public class ScoreManager : MonoBehaviour
         PFab.Instance.incrementCash(cashReward);
         fanReward = fanReward+extraFans;
         // A replayed challenge keeps the challenges already unlocked.
-        PFab.Instance.incrementFans(fanReward, Mathf.Max(_chunlokd, challengeUnlockNumber+=1));
+        PFab.Instance.incrementFans(fanReward, Mathf.Max(_challengeUnlocked, challengeUnlockNumber+=1));
         extraFans = 0;
        
     }
@@ -174,46 +174,46 @@ public class ScoreManager : MonoBehaviour
     public void incrementBalls()
     {
         balls++;
-        b = balls;
+        ballsInOver = balls;
         overs = 0;
-        while (b / 6 != 0)
+        while (ballsInOver / 6 != 0)
         {
-            b = b - 6;
+            ballsInOver = ballsInOver - 6;
             overs++;
         }
         OversFirstDigit.text = "" + overs;
-        OversSecondDigit.text = "" + b;
+        OversSecondDigit.text = "" + ballsInOver;
         disableTutorial();
         isGameOver();
     }
     void disableTutorial()
     {
-        if (_chunlokd <= 4)
+        if (_challengeUnlocked <= 4)
         {
             ShotIndicator.SetActive(true);
         }
-        else if (_chunlokd > 4)
+        else if (_challengeUnlocked > 4)
         {
             ShotIndicator.SetActive(true);
         }
-        if (_chunlokd == 0)
+        if (_challengeUnlocked == 0)
         {
           
             GuageInstruction.SetActive(true);
             ShotInstruction.SetActive(true);
             ShotBg.SetActive(true);
         }
-        else if (_chunlokd > 0)
+        else if (_challengeUnlocked > 0)
         {
             GuageInstruction.SetActive(false);
             ShotInstruction.SetActive(false);
             ShotBg.SetActive(false);
         }
-        if (_chunlokd == 0)
+        if (_challengeUnlocked == 0)
         {
             GuageMeterInstruction.SetActive(true);
         }
-        else if (_chunlokd > 0)
+        else if (_challengeUnlocked > 0)
         {
             GuageMeterInstruction.SetActive(false);
         }
