@@ -186,7 +186,7 @@ public class AuthenticationController : MonoBehaviour
         PF_PlayerData.UpdateUserStatistics(userUpdates);
     }
 
-    private void initiatizeDataOnServer()
+    private void initializeDataOnServer()
     {
         money = "0";
         badge = "0";
@@ -299,7 +299,7 @@ public class AuthenticationController : MonoBehaviour
         switch (method)
         {
             case PF_Bridge.PlayFabAPIMethods.NewlyCreatedAccount:
-                initiatizeDataOnServer();
+                initializeDataOnServer();
                 break;
             case PF_Bridge.PlayFabAPIMethods.UpdateDisplayName:
                 if (PlayerPrefs.GetInt("TitleIdChangedWithFbUsername") == 0)
@@ -356,10 +356,7 @@ public class AuthenticationController : MonoBehaviour
                 Debug.Log("DateTime: " + PF_GameData.LbTime.DayOfWeek);
                 Debug.Log("DateTime: " + PF_GameData.LbTime.Hour);
                 Debug.Log("DateTime: " + PF_GameData.LbTime.Month);
-                string dateFormat;
-                dateFormat = "dd/MM/yy";
-
-                contestEndDate.text = PF_GameData.LbTime.Date.ToString(dateFormat);
+                contestEndDate.text = PF_GameData.LbTime.Date.ToString("dd/MM/yy");
                 break;
 
 

@@ -138,7 +138,7 @@ public class ChanllangeFriend : MonoBehaviour
                 FunctionParameter = new { callingPlayfabOnBall = playfabId , dataToStore = dataToStore } , // The parameter provided to your function
                 GeneratePlayStreamEvent = true , // Optional - Shows this event in PlayStream
             };
-            PlayFabClientAPI.ExecuteCloudScript ( request , OnRedeemReferralCodeCallback , OnApiCallError );
+            PlayFabClientAPI.ExecuteCloudScript ( request , OnChallengeFriendCallback , OnApiCallError );
             if (isPlayfabidFriend) {
             
                
@@ -159,7 +159,7 @@ public class ChanllangeFriend : MonoBehaviour
 
 
 
-    void OnRedeemReferralCodeCallback ( ExecuteCloudScriptResult result ) {
+    void OnChallengeFriendCallback ( ExecuteCloudScriptResult result ) {
         Debug.Log ( result.FunctionResult );
         if (result.Error != null) {
             Debug.LogError ( string.Format ( "{0} -- {1}" , result.Error , result.Error.Message ) );
@@ -192,9 +192,7 @@ public class ChanllangeFriend : MonoBehaviour
             PendingChallengePannel.SetActive ( true );
 
             PendingChallengeTarget.text = "TARGET: "+ challangeTitleData [ 1 ];
-            string _PendingChallengedBy = "YOU HAVE BEEN CHALLENGED BY "+ challangeTitleData [ 2 ] +"\nWin to get 50 fans!";
-
-            PendingChallengedBy.text = _PendingChallengedBy;    
+            PendingChallengedBy.text = "YOU HAVE BEEN CHALLENGED BY "+ challangeTitleData [ 2 ] +"\nWin to get 50 fans!";
 
            
         }
@@ -206,8 +204,7 @@ public class ChanllangeFriend : MonoBehaviour
         if(score > challengerScore){
 
             AcceptedSuccessPannel.SetActive(true);
-            string _SuccessChallengedBody = "you've beaten " + challangeTitleData[2];
-            SuccessChallengedBody.text = _SuccessChallengedBody;   
+            SuccessChallengedBody.text = "you've beaten " + challangeTitleData[2];
             Leaderboard.Clear ( );
             Leaderboard.Add ( "Fans" , 50 );
             PF_PlayerData.UpdateUserStatistics ( Leaderboard );
@@ -234,7 +231,7 @@ public class ChanllangeFriend : MonoBehaviour
             FunctionParameter = new { friendPlayfabID = frndPlayfabID } , // The parameter provided to your function
             GeneratePlayStreamEvent = true , // Optional - Shows this event in PlayStream
         };
-        PlayFabClientAPI.ExecuteCloudScript ( request , OnGiveFriendFansOnChallengeFailCallback , OnApiiCallError );
+        PlayFabClientAPI.ExecuteCloudScript ( request , OnGiveFriendFansOnChallengeFailCallback , OnGiveFriendFansOnChallengeFailError );
     }
 
    
@@ -245,7 +242,7 @@ public class ChanllangeFriend : MonoBehaviour
             return;
         }
     }
-    void OnApiiCallError ( PlayFabError err ) {
+    void OnGiveFriendFansOnChallengeFailError ( PlayFabError err ) {
         string HTTP = string.Format ( "HTTP:{0}" , err.HttpCode );
         string ERROR = string.Format ( "ERROR:{0} -- {1}" , err.Error , err.ErrorMessage );
         string ERROR_DETAILS = string.Empty;
