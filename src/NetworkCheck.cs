@@ -18,7 +18,7 @@ public class NetworkCheck : MonoBehaviour
 
     public GameObject GameplayConnectivityPanel;
 
-    private bool internet;
+    private bool internetOff;
 
     /// <summary>
     /// Returns at most the first 80 characters of a 2xx response, and an empty string on a non-2xx
@@ -26,20 +26,19 @@ public class NetworkCheck : MonoBehaviour
     /// </summary>
     public string GetHtmlFromUri(string resource)
     {
-        string empty = string.Empty;
+        string html = string.Empty;
         HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(resource);
         try
         {
             using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
             {
-                bool flag = (int)httpWebResponse.StatusCode < 299 && (int)httpWebResponse.StatusCode >= 200;
-                if (flag)
+                if ((int)httpWebResponse.StatusCode < 299 && (int)httpWebResponse.StatusCode >= 200)
                 {
                     using (TextReader textReader = new StreamReader(httpWebResponse.GetResponseStream()))
                     {
-                        char[] array = new char[80];
-                        int count = textReader.Read(array, 0, array.Length);
-                        empty += new string(array, 0, count);
+                        char[] buffer = new char[80];
+                        int count = textReader.Read(buffer, 0, buffer.Length);
+                        html += new string(buffer, 0, count);
                     }
                 }
             }
@@ -48,7 +47,7 @@ public class NetworkCheck : MonoBehaviour
         {
             return string.Empty;
         }
-        return empty;
+        return html;
     }
 
     // Use this for initialization
@@ -62,23 +61,21 @@ public class NetworkCheck : MonoBehaviour
     {
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
-            this.internet = true;
+            this.internetOff = true;
             // FixedUpdate runs at the fixed timestep, where deltaTime returns fixedDeltaTime, so
             // this sum tracks the time spent offline.
             this.internetofftime += Time.deltaTime;
         }
         else
         {
-            this.internet = false;
+            this.internetOff = false;
             this.internetofftime = 0f;
         }
         // Any reachable frame resets the counter to 0, so the panel needs more than three seconds
         // without a break.
-        bool flag = this.internetofftime > 3f && this.internet;
-        if (flag)
+        if (this.internetofftime > 3f && this.internetOff)
         {
-            flag = this.UIPanel.activeSelf;
-            if (flag)
+            if (this.UIPanel.activeSelf)
             {
 
                 // Tears down all iTweens, including the shot meter, before the panel covers the
