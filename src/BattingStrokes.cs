@@ -70,7 +70,7 @@ public class BattingStrokes : MonoBehaviour {
         {
             // Every kit uses the same spawn point, so the batsman stands in one place whichever
             // prefab is picked.
-            BatsmanGOTemp = Instantiate(Batsman[0], new Vector3(-0.51f, -4.72f, 0), Quaternion.identity) as GameObject;
+            BatsmanGOTemp = Instantiate(Batsman[0], new Vector3(-0.51f, -4.72f, 0), Quaternion.identity);
             // Parenting under "BallerBatsman" keeps the batsman beside the bowler, which
             // BowlingActions places under the same object.
             BatsmanGOTemp.transform.parent = GameObject.Find("BallerBatsman").transform;
@@ -78,19 +78,19 @@ public class BattingStrokes : MonoBehaviour {
         }
         else if (BatsmanKitNo == 1)
         {
-            BatsmanGOTemp = Instantiate(Batsman[1], new Vector3(-0.51f, -4.72f, 0), Quaternion.identity) as GameObject;
+            BatsmanGOTemp = Instantiate(Batsman[1], new Vector3(-0.51f, -4.72f, 0), Quaternion.identity);
             BatsmanGOTemp.transform.parent = GameObject.Find("BallerBatsman").transform;
             BatsmanAnim = BatsmanGOTemp.gameObject.GetComponent<Animator>();
         }
         else if (BatsmanKitNo == 2)
         {
-            BatsmanGOTemp = Instantiate(Batsman[2], new Vector3(-0.51f, -4.72f, 0), Quaternion.identity) as GameObject;
+            BatsmanGOTemp = Instantiate(Batsman[2], new Vector3(-0.51f, -4.72f, 0), Quaternion.identity);
             BatsmanGOTemp.transform.parent = GameObject.Find("BallerBatsman").transform;
             BatsmanAnim = BatsmanGOTemp.gameObject.GetComponent<Animator>();
         }
         else if (BatsmanKitNo == 3)
         {
-            BatsmanGOTemp = Instantiate(Batsman[3], new Vector3(-0.51f, -4.72f, 0), Quaternion.identity) as GameObject;
+            BatsmanGOTemp = Instantiate(Batsman[3], new Vector3(-0.51f, -4.72f, 0), Quaternion.identity);
             BatsmanGOTemp.transform.parent = GameObject.Find("BallerBatsman").transform;
             BatsmanAnim = BatsmanGOTemp.gameObject.GetComponent<Animator>();
         }       

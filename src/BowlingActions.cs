@@ -123,7 +123,7 @@ public class BowlingActions : MonoBehaviour {
     {
         // The path must be picked before the run-up starts, because ThrowBall and the impact
         // indicators read randomBowlingPath.
-        SelectRandomBlowlingPath();
+        SelectRandomBowlingPath();
         StartBowling();
     }
 
@@ -172,7 +172,7 @@ public class BowlingActions : MonoBehaviour {
         if (rand == 0)
         {
             activeFastBaller = true;
-            FastBallerGOTemp = Instantiate(FastBallerGO, new Vector3(2.32f, -0.71f, 0), Quaternion.identity) as GameObject;
+            FastBallerGOTemp = Instantiate(FastBallerGO, new Vector3(2.32f, -0.71f, 0), Quaternion.identity);
             FastBallerGOTemp.transform.parent = GameObject.Find("BallerBatsman").transform;
             FastBallerAnim = FastBallerGOTemp.gameObject.GetComponent<Animator>();
             // The sorting layer is set after a 0.1 second delay instead of right after
@@ -182,7 +182,7 @@ public class BowlingActions : MonoBehaviour {
         else if (rand == 1)
         {
             activeFastBaller = false;
-            SpinBallerGOTemp = Instantiate(SpinBallerGO, new Vector3(2.32f, -0.71f, 0), Quaternion.identity) as GameObject;
+            SpinBallerGOTemp = Instantiate(SpinBallerGO, new Vector3(2.32f, -0.71f, 0), Quaternion.identity);
             SpinBallerGOTemp.transform.parent = GameObject.Find("BallerBatsman").transform;
             SpinBallerAnim = SpinBallerGOTemp.gameObject.GetComponent<Animator>();
             Invoke("SetSortingLayer", 0.1f);
@@ -195,7 +195,7 @@ public class BowlingActions : MonoBehaviour {
         {
             Destroy(FastBallerGOTemp);
             FastBallerGOTemp = null;
-            FastBallerGOTemp = Instantiate(FastBallerGO, new Vector3(2.32f, -0.71f, 0), Quaternion.identity) as GameObject;
+            FastBallerGOTemp = Instantiate(FastBallerGO, new Vector3(2.32f, -0.71f, 0), Quaternion.identity);
             FastBallerGOTemp.transform.parent = GameObject.Find("BallerBatsman").transform;
             FastBallerAnim = FastBallerGOTemp.gameObject.GetComponent<Animator>();
             Invoke("SetSortingLayer", 0.1f);
@@ -206,7 +206,7 @@ public class BowlingActions : MonoBehaviour {
             // The spin branch clears FastBallerGOTemp, not SpinBallerGOTemp, before it creates the
             // new spin bowler.
             FastBallerGOTemp = null;
-            SpinBallerGOTemp = Instantiate(SpinBallerGO, new Vector3(2.32f, -0.71f, 0), Quaternion.identity) as GameObject;
+            SpinBallerGOTemp = Instantiate(SpinBallerGO, new Vector3(2.32f, -0.71f, 0), Quaternion.identity);
             SpinBallerGOTemp.transform.parent = GameObject.Find("BallerBatsman").transform;
             SpinBallerAnim = SpinBallerGOTemp.gameObject.GetComponent<Animator>();
             Invoke("SetSortingLayer", 0.1f);
@@ -229,7 +229,7 @@ public class BowlingActions : MonoBehaviour {
         DestroyAndInstantiateBaller();
     }
 
-    void SelectRandomBlowlingPath()
+    void SelectRandomBowlingPath()
     {
         //1.LegYork     2.LegBouncer    3.StraightYork    4.OffSideUp  5.OffSideLow
         int rand = Random.Range(1, 6);
